@@ -1,0 +1,67 @@
+using System.Collections.Generic;
+using SdlDotNet.Graphics;
+
+namespace sopcs
+{
+    /// <summary>
+    /// Handles collision detection processes.
+    /// </summary>
+    public class CollisionHelper
+    {
+       public void DrawCollisionGround(InitSDL mySdl, DataContainer dataContainer)
+        {
+        }
+
+
+
+        /// <summary>
+        /// this was dceval()
+        /// </summary>
+        public static SortedDictionary<ComparablePoint, ObjectHolder> collisionMap = new SortedDictionary<ComparablePoint, ObjectHolder>();
+        public static List<SWObject> collisionBottomList = new List<SWObject>();
+        /// <summary>
+        /// Runs once per frame, after objects are updated and the screen is redrawn.
+        /// </summary>
+        internal static void CheckForCollisions(InitSDL mySdl, DataContainer dataContainer)
+        {
+        }
+
+        /// <summary>
+        /// Holds up to three objects for one map cell.
+        /// </summary>
+        public class ObjectHolder
+        {
+            public SWObject one;
+            public SWObject two;
+            public SWObject three;
+
+            public ObjectHolder()
+            {
+                one = null;
+                two = null;
+                three = null;
+            }
+            //single
+            public ObjectHolder(SWObject obj)
+            {
+                one = obj;
+                two = null;
+                three = null;
+            }
+            /// <summary>
+            /// Fills the first free slot of three; a fourth push is dropped without notice.
+            /// </summary>
+            public void Push(SWObject o)
+            {
+                if (one == null)
+                    one = o;
+                else
+                    if (two == null)
+                        two = o;
+                    else
+                        if (three == null)
+                            three = o;
+            }
+        }
+    }
+}
