@@ -1,3 +1,4 @@
+using System;
 using sopcs.Defs;
 using sopcs.Objects;
 
@@ -26,11 +27,11 @@ namespace sopcs
 		/// </summary>
 		public override bool update() 
 		{
-			// Every active plane whose endstatus is not NORMAL is passed to alert.
+			// Every active plane still in play (endstatus NONE) is passed to alert.
 			foreach (SWObject obj in myDataContainer.ObjectList)
 			{
 				Plane p = obj as Plane;
-				if (p != null && p.active() && p.endstatus != Plane.EndState.NORMAL)
+				if (p != null && p.active() && p.endstatus == Plane.Endstatus.NONE)
 					alert(p);
 			}
 			// Controls are cleared every frame, and pilot or gohome then sets them again.
@@ -45,10 +46,10 @@ namespace sopcs
 				// A wounded plane only steers on even frames, so it reacts half as often.
 				if (!((state == State.WOUNDED || state == State.WOUNDSTALL) && (SopDefs.framecounter & 1) == 1))
 				{
-					if (state == State.WOUNDED || state == State.WOUNDSTALL || state == State.NORMAL ||
+					if (state == State.WOUNDED || state == State.WOUNDSTALL || state == State.FLYING ||
 					    state == State.STALLED)
 					{
-						if (endstatus != Plane.EndState.NORMAL)
+						if (endstatus != Plane.Endstatus.NONE)
 							gohome();
 						else if (SopDefs.latencycount == 0)
 							pilot();
@@ -58,8 +59,8 @@ namespace sopcs
 				{
 					firing = false;
 					// The plane is rebuilt only after hitcounter has run out, and only while this
-					// plane's endstatus is still NORMAL.
-					if (hitcounter <= 0 && endstatus == Plane.EndState.NORMAL)
+					// plane's endstatus is still NONE.
+					if (hitcounter <= 0 && endstatus == Plane.Endstatus.NONE)
 						reinit();
 				}
 			}
@@ -80,19 +81,55 @@ namespace sopcs
 			nearobject = null;
 		}
 		
+		/// <summary>
+		/// Height over the ground at which the plane patrols.
+		/// </summary>
+		private const int CRUISEHEIGHT = 60;
+
+		/// <summary>
+		/// An active plane of the other colour within reach becomes nearobject; the nearest wins.
+		/// </summary>
 		private void alert(SWObject obj)
 		{
-			
+			Plane p = (Plane)obj;
+			if (p.colour == colour || !p.active())
+				return;
+			int r = ObjectHelper.range(x.integer, y.integer, p.x.integer, p.y.integer);
+			if (r >= 0 && (nearobject == null || r < ObjectHelper.range(x.integer, y.integer, nearobject.x.integer, nearobject.y.integer)))
+				nearobject = p;
 		}
 		
+		/// <summary>
+		/// Turns on the target at full speed, staying clear of the ground, and fires when the
+		/// target lies ahead within reach.
+		/// </summary>
 		private void attack(SWObject target)
 		{
-			
+			int ty = Math.Max(target.y.integer, myDataContainer.ground[target.x.integer] + CRUISEHEIGHT / 2);
+			int turn = steer(target.x.integer, ty);
+			if (speed < SopDefs.maxspeed)
+				speed++;
+			firing = ObjectHelper.range(x.integer, y.integer, target.x.integer, target.y.integer) >= 0 && (turn <= 1 || turn >= 15);
 		}
 
+		/// <summary>
+		/// Patrols its own ground at CRUISEHEIGHT, turning back at its edges.
+		/// </summary>
 		private void cruise()
 		{
-			
+			int dir = (angle > 4 && angle < 12) ? -1 : 1;
+			if (!unlimitedterr)
+			{
+				if (x.integer < left_terr + 2 * PLANE_WIDTH)
+					dir = 1;
+				else if (x.integer > right_terr - 2 * PLANE_WIDTH)
+					dir = -1;
+			}
+			int ahead = Math.Max(0, Math.Min(Misc.MAX_X - 1, x.integer + dir * 50));
+			int ty = Math.Min(Math.Max(myDataContainer.ground[x.integer], myDataContainer.ground[ahead]) + CRUISEHEIGHT, Misc.MAX_Y - PLANE_HEIGHT);
+			steer(x.integer + dir * 50, ty);
+			if (speed < (SopDefs.minspeed + SopDefs.maxspeed) / 2)
+				speed++;
 		}
 		
 	}

@@ -102,6 +102,7 @@ namespace sopcs
 						    case Tao.Sdl.Sdl.SDLK_s:               key = (int)KeyDefinition.KEY_STEAL;         break;
 						    case Tao.Sdl.Sdl.SDLK_p:              key = (int)KeyDefinition.KEY_TRIGGER;       break;
 
+						    case Tao.Sdl.Sdl.SDLK_ESCAPE:
 						    case Tao.Sdl.Sdl.SDLK_SCROLLOCK:		key = (int)KeyDefinition.KEY_BREAK; breakf = true; break;
 
 						    default:                                key = 0;                                 break;

@@ -72,8 +72,9 @@ namespace sopcs
 
             // implicit cond & main loop
             int key = 0;
-            // Runs until Escape (0x1B); row is clamped to the range 50..5500.
-            while (key != 0x1B)
+            // Runs until Escape; row is clamped to the range 50..MAX_X-320, so the screen's 320
+            // columns stay in the ground.
+            while (key != (int)KeyDefinition.KEY_BREAK)
             {
                 key = KeyboardHelper.inkeys();
                 if (key == 0x04)
@@ -88,7 +89,7 @@ namespace sopcs
                     {
                         // in here, '>' was either pressed, or held
                         // ignore this key if we're at the end point.
-                        if (row < 5500)
+                        if (row < Misc.MAX_X - 320)
                             row++;
                     }
 
@@ -198,11 +199,17 @@ namespace sopcs
 			InitSound mySound = new InitSound();
 			InitTimer myTimer = new InitTimer();
 			GameContainer.Init();
+			if (Options.debugGround || Options.debugDisplay)
+			{
+				if (Options.debugGround) DebugGround(mySdl, myTimer); else DebugDisplay(mySdl, myTimer);
+				return;
+			}
 			// The title screen is shown only when neither mode nor input came from the command
 			// line; any key dismisses it.
 			if (Options.gameMode == Gamemode.UNDEFINED && Options.input == Input.NOINPUT)
 			{
 				displaytitlescreen(mySdl.screen);
+				mySound.playtune(new Tune(Title.titlemusic, Title.titletempo));
 				uint speedtick = 0;
 				while (KeyboardHelper.inkey() == 0)
 				{
@@ -229,6 +236,7 @@ namespace sopcs
 			{
 				myJoystick = null;
 			}
+			KeyboardHelper.Init(myJoystick);
             InitLevel(ref dataContainer, mySdl);
 			mainloop(myTimer,mySound,myJoystick,mySdl, ref dataContainer);
 		}
@@ -243,7 +251,7 @@ namespace sopcs
                 // The tick budget starts at zero each time play resumes, including after a
                 // restart.
                 speedtick = 0;
-                while (SopDefs.gamestatus == Gamestatus.NONE)
+                while (SopDefs.gamestatus == Gamestatus.PLAYING)
                 {
                     // Waits until at least one frame's worth of ticks has built up; each timer
                     // tick adds 10, so with speed 40 a frame needs 4 ticks.
@@ -437,7 +445,7 @@ namespace sopcs
             }
             else
             {
-                MultiplayerInit();
+                MultiplayerInit(container, sdl);
             }
             if (Options.gameMode == Gamemode.COMPUTER)
             {

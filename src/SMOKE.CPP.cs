@@ -35,7 +35,7 @@ namespace sopcs
 			if ((--life) == 0 || (this.owner.state != Plane.State.FALLING && !owner.wounded() && owner.state != Plane.State.CRASHED))
 				return false;
 
-			mySdl.SpriteData(Spritetype.PIXEL, (colour == InitSDL.Colour.cyan ? 1:2));
+			sprite = mySdl.SpriteData(Spritetype.PIXEL, (colour == InitSDL.Colour.cyan ? 1:2));
 			Logger.WriteLine(this.GetType(), Priority.Normal, "collision not implemented");
 
 			return true;

@@ -118,7 +118,7 @@ namespace sopcs
 						}
 						else
 						{
-							CollisionHelper.collisionMap.Add(pt, new CollisionHelper.ObjectHolder(this));
+							CollisionHelper.collisionMap.Add(new ComparablePoint(pt.X, pt.Y), new CollisionHelper.ObjectHolder(this));
 						}
 					}
 				}

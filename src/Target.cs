@@ -27,7 +27,7 @@ namespace sopcs
         public static int TARGET_WIDTH = 16;
         public static int TARGET_HEIGHT = 16;
         /// <summary>
-        /// Not read in the code shown here.
+        /// Past this hitcounter bullets destroy the target (see docollision).
         /// </summary>
         private static int TARGETHITCOUNT = 10;
         public Type type;
@@ -119,7 +119,8 @@ namespace sopcs
                                 int py = p.y.integer + (p.yv.integer << 2);
                                 if (range2(px, py, x.integer, y.integer) < 1)
                                     break;
-                                Logger.WriteLine(GetType(), Priority.Normal, "creating of bullet and noisy not implemented yet");
+                                int distance = range2(px, py, x.integer, y.integer);
+                                myDataContainer.AddToObjectList(new Objects.Bullet(mySdl, myDataContainer, this, bulletvelocity(px - x.integer, distance), bulletvelocity(py - y.integer, distance)));
                                 noisy = !GraphicsHelper.onscreen(this) || !SoundSystem.requestsoundevent(Soundevent.TARGET_FIRED, SOUND_PRIORITY.FIRING, 0);
                                 #endregion
                                 // At most one plane is engaged per frame.
@@ -146,6 +147,40 @@ namespace sopcs
                 Logger.WriteLine(GetType(), Priority.Normal, "Target::Update() state == INTACT not implemented fully yet cuz of lacking of collision()");
             }
             return true;
+        }
+
+        /// <summary>
+        /// The part d / distance of BULLETSPEED, as a fixed point number.
+        /// </summary>
+        private static S_fix bulletvelocity(int d, int distance)
+        {
+            long v = ((long)d * Objects.Bullet.BULLETSPEED << 16) / distance;
+            return new S_fix((int)(v >> 16), (ushort)v);
+        }
+
+        /// <summary>
+        /// A bullet adds to hitcounter, which the target's own fire leaves alone; past
+        /// TARGETHITCOUNT it is destroyed, and at once by a bomb, a fragment or a plane.
+        /// </summary>
+        public override void docollision(SWObject obj)
+        {
+            if (state == State.DESTROYED)
+                return;
+            if (Misc.IsInstanceOf(typeof(Objects.Bullet), obj))
+            {
+                if (obj.colour == colour)
+                    return;
+                hitcounter += 2;
+                if (hitcounter <= TARGETHITCOUNT)
+                    return;
+            }
+            else if (!Misc.IsInstanceOf(typeof(Objects.Bomb), obj) && !Misc.IsInstanceOf(typeof(Objects.Frag), obj) && !Misc.IsInstanceOf(typeof(Plane), obj))
+                return;
+            state = State.DESTROYED;
+            createexplosion(4, 1, false, noisy);
+            ObjectHelper.scoretarget(mySdl.screen, this, 100);
+            if (AllDestroyed(myDataContainer, colour))
+                Program.endgame(myDataContainer, colour);
         }
 
         /// <summary>

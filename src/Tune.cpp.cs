@@ -47,6 +47,17 @@ namespace sopcs
 			
 		}
 		
+		/// <summary>
+		/// Steps the tune by one timer tick and gives the divisor of the note that sounds.
+		/// </summary>
+		public uint nexttick()
+		{
+			while (ticks <= 0)
+				playnote();
+			ticks--;
+			return tone;
+		}
+
 		//-------------------------------------------- Tune.playnote();
 		private void playnote()
 		{

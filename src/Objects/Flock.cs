@@ -54,7 +54,7 @@ namespace sopcs.Objects
 			return true;
 		}
 		public override void docollision(SWObject obj) {
-            if (!Misc.IsInstanceOf(typeof(Bird), obj) && Misc.IsInstanceOf(typeof(Flock), obj) && Misc.IsInstanceOf(typeof(Bird), obj)) {
+            if (!Misc.IsInstanceOf(typeof(Bird), obj) && !Misc.IsInstanceOf(typeof(Flock), obj) && !Misc.IsInstanceOf(typeof(Smoke), obj)) {
                 for (int b = 0; b < 8; b++) {
                     myDataContainer.AddToObjectList(new Bird(mySdl, myDataContainer, this, b));
                 }

@@ -1,0 +1,4 @@
+namespace sopcs
+{
+    public enum Priority { Low, Normal }
+}

@@ -1,0 +1,55 @@
+using System;
+using System.Drawing;
+using sopcs.Defs;
+using Xunit;
+
+namespace sopcs.Tests
+{
+    public class StartTests
+    {
+        [Fact]
+        public void TitlePictureDecodesToTheScreen()
+        {
+            Game.MySdl.screen.Fill(Color.White);
+            Game.Call("displaytitlescreen", Game.MySdl.screen);
+            Assert.Equal(Color.FromArgb(255, 0, 0, 0), Game.MySdl.screen.GetPixel(new Point(320, 200)));
+        }
+
+        [Fact]
+        public void SwitchesSelectModeInputAndOptions()
+        {
+            bool help;
+            Options.GetOptions(new[] { "-c", "-4", "-q", "-l", "3" }, out help);
+            Assert.False(help);
+            Assert.Equal(Gamemode.COMPUTER, Options.gameMode);
+            Assert.Equal(Input.Keyboard, Options.input);
+            Assert.False(SopDefs.AdditionalOptions.soundflag);
+            Assert.Equal(3, SopDefs.AdditionalOptions.level);
+            Options.GetOptions(new[] { "-h" }, out help);
+            Assert.True(help);
+            SopDefs.AdditionalOptions.soundflag = true;
+        }
+
+        [Fact]
+        public void BadSwitchesThrow()
+        {
+            bool help;
+            Assert.Throws<ArgumentException>(() => Options.GetOptions(new[] { "-x" }, out help));
+            Assert.Throws<ArgumentException>(() => Options.GetOptions(new[] { "-l" }, out help));
+            Assert.Throws<ArgumentException>(() => Options.GetOptions(new[] { "-l", "9" }, out help));
+            Assert.Throws<ArgumentException>(() => Options.GetOptions(new[] { "-m" }, out help));
+        }
+
+        [Fact]
+        public void DebugScreensEndOnEscape()
+        {
+            Options.input = Input.NOINPUT;
+            Game.Key(Tao.Sdl.Sdl.SDLK_PERIOD, true);
+            Game.Key(Tao.Sdl.Sdl.SDLK_ESCAPE, true);
+            Game.Call("DebugGround", Game.MySdl, new InitTimer());
+            Game.Key(Tao.Sdl.Sdl.SDLK_PERIOD, true);
+            Game.Key(Tao.Sdl.Sdl.SDLK_ESCAPE, true);
+            Game.Call("DebugDisplay", Game.MySdl, new InitTimer());
+        }
+    }
+}
