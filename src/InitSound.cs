@@ -67,7 +67,8 @@ namespace sopcs
 			int divisor = SoundSystem.divisor;
 			for (int i = 0; i < samples.Length; i++)
 			{
-				if (divisor == 0)
+				// A tone over half the sample rate (a rest is 32000 Hz) cannot be played: silence.
+				if (divisor == 0 || SoundSystem.CLOCK / divisor > RATE / 2)
 				{
 					samples[i] = 0;
 					continue;
