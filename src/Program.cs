@@ -406,16 +406,18 @@ namespace sopcs
 
 		private static void restart(ref DataContainer container, InitSDL mySdl)
 		{
-			if (GameContainer.player.endstatus == Plane.Endstatus.WINNER)
+			// headplanes[0] is the player in single play and the cyan plane in network play, so
+			// both copies of a network game go on alike.
+			if (GameContainer.headplanes[0].endstatus == Plane.Endstatus.WINNER)
 			{
 				int points = 0;
 				// Each remaining life awards an increasing bonus: 25, then 50, then 75, so 3 lives
 				// give 150. Lives end at -1 once the loop finishes.
-				while ((GameContainer.player.lives--) > 0)
+				while ((GameContainer.headplanes[0].lives--) > 0)
 				{
 					points += 25;
-					GameContainer.player.score += points;
-					GraphicsHelper.displayplanesgauge(mySdl.screen, GameContainer.player);
+					GameContainer.headplanes[0].score += points;
+					GraphicsHelper.displayplanesgauge(mySdl.screen, GameContainer.headplanes[0]);
 				}
 				// Level rises only while it is 5 or less, so it stops at 6, the same cap
 				// initdifficulty uses for target range.
@@ -423,7 +425,7 @@ namespace sopcs
 				{
 					SopDefs.AdditionalOptions.level++;
 				}
-				GameContainer.savescore = GameContainer.player.score;
+				GameContainer.savescore = GameContainer.headplanes[0].score;
 			}
 			else
 			{

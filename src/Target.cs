@@ -120,7 +120,12 @@ namespace sopcs
                                 if (range2(px, py, x.integer, y.integer) < 1)
                                     break;
                                 int distance = range2(px, py, x.integer, y.integer);
-                                myDataContainer.AddToObjectList(new Objects.Bullet(mySdl, myDataContainer, this, bulletvelocity(px - x.integer, distance), bulletvelocity(py - y.integer, distance)));
+                                Objects.Bullet bullet = new Objects.Bullet(mySdl, myDataContainer, this, bulletvelocity(px - x.integer, distance), bulletvelocity(py - y.integer, distance));
+                                // A step ahead, the bullet has left the target's cells when they are
+                                // checked, or its own target would stop it.
+                                bullet.x += bullet.xv;
+                                bullet.y += bullet.yv;
+                                myDataContainer.AddToObjectList(bullet);
                                 noisy = !GraphicsHelper.onscreen(this) || !SoundSystem.requestsoundevent(Soundevent.TARGET_FIRED, SOUND_PRIORITY.FIRING, 0);
                                 #endregion
                                 // At most one plane is engaged per frame.

@@ -91,6 +91,8 @@ namespace sopcs.Tests
             object[] args = { level, Game.MySdl };
             Game.Call("restart", args);
             Assert.Equal(1, SopDefs.AdditionalOptions.level);
+            Assert.Equal(50 * 50, SopDefs.targetrange2);
+            Assert.Equal(Misc.MIN_SPEED + 1, SopDefs.minspeed);
             Assert.True(GameContainer.player.score > 100);
             Assert.Equal(Gamestatus.PLAYING, SopDefs.gamestatus);
         }

@@ -1,3 +1,4 @@
+using System.Threading;
 using sopcs.Defs;
 using sopcs.Objects;
 using Xunit;
@@ -105,11 +106,14 @@ namespace sopcs.Tests
         }
 
         [Fact]
-        public void EscapeEndsTheGame()
+        public void MainloopRunsFramesUntilEscape()
         {
             DataContainer level = Game.Level(Gamemode.SINGLE);
             Game.Key(SDLK_ESCAPE, true);
-            Game.Frame(level);
+            SopDefs.processedtimerticks = 0;
+            Thread loop = new Thread(() => Game.Call("mainloop", new InitTimer(), null, null, Game.MySdl, level)) { IsBackground = true };
+            loop.Start();
+            Assert.True(loop.Join(10000));
             Game.Key(SDLK_ESCAPE, false);
             Assert.Equal(Gamestatus.EXITING, SopDefs.gamestatus);
         }

@@ -44,9 +44,11 @@ namespace sopcs.Tests
         public void DebugScreensEndOnEscape()
         {
             Options.input = Input.NOINPUT;
+            SopDefs.processedtimerticks = 0;
             Game.Key(Tao.Sdl.Sdl.SDLK_PERIOD, true);
             Game.Key(Tao.Sdl.Sdl.SDLK_ESCAPE, true);
             Game.Call("DebugGround", Game.MySdl, new InitTimer());
+            SopDefs.processedtimerticks = 0;
             Game.Key(Tao.Sdl.Sdl.SDLK_PERIOD, true);
             Game.Key(Tao.Sdl.Sdl.SDLK_ESCAPE, true);
             Game.Call("DebugDisplay", Game.MySdl, new InitTimer());
