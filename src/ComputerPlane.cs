@@ -105,7 +105,7 @@ namespace sopcs
 		/// </summary>
 		private void attack(SWObject target)
 		{
-			int ty = Math.Max(target.y.integer, myDataContainer.ground[target.x.integer] + PLANE_HEIGHT + CRUISEHEIGHT / 2);
+			int ty = Math.Max(target.y.integer, myDataContainer.ground[target.x.integer] + PLANE_HEIGHT + CRUISEHEIGHT);
 			int turn = steer(target.x.integer, ty);
 			if (speed < SopDefs.maxspeed)
 				speed++;
