@@ -69,7 +69,10 @@ namespace sopcs.Tests
         {
             DataContainer level = Game.Level(Gamemode.SINGLE);
             Target enemy = Enemy(level);
-            Collide(enemy, BombOn(level, enemy));
+            Bomb bomb = BombOn(level, enemy);
+            Collide(bomb, new Frag(Game.MySdl, level, bomb.x, bomb.y, new S_fix(), new S_fix(), 1, bomb.colour, false));
+            Assert.Equal(0, bomb.life);
+            Collide(enemy, bomb);
             Assert.Equal(Target.State.DESTROYED, enemy.state);
             Assert.Equal(100, GameContainer.player.score);
             Target own = Game.All<Target>(level).First(t => t.colour == InitSDL.Colour.cyan);

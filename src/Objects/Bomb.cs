@@ -71,11 +71,11 @@ namespace sopcs.Objects
         }
 
         /// <summary>
-        /// The plane that dropped it, its other bombs and smoke do not set it off.
+        /// The plane that dropped it, other bombs, fragments and smoke do not set it off.
         /// </summary>
         public override void docollision(SWObject obj)
         {
-            if (obj != owner && !Misc.IsInstanceOf(typeof(Bomb), obj) && !Misc.IsInstanceOf(typeof(Smoke), obj))
+            if (obj != owner && !Misc.IsInstanceOf(typeof(Bomb), obj) && !Misc.IsInstanceOf(typeof(Frag), obj) && !Misc.IsInstanceOf(typeof(Smoke), obj))
                 burst();
         }
     }
