@@ -70,7 +70,7 @@ namespace sopcs.Tests
             DataContainer level = Game.Level(Gamemode.SINGLE);
             Target enemy = Enemy(level);
             Bomb bomb = BombOn(level, enemy);
-            Collide(bomb, new Frag(Game.MySdl, level, bomb.x, bomb.y, new S_fix(), new S_fix(), 1, bomb.colour, false));
+            Collide(bomb, new Frag(Game.MySdl, level, new S_fix(bomb.x.integer, 0), new S_fix(bomb.y.integer, 0), new S_fix(), new S_fix(), 1, bomb.colour, false));
             Assert.Equal(0, bomb.life);
             Collide(enemy, bomb);
             Assert.Equal(Target.State.DESTROYED, enemy.state);
