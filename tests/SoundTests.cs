@@ -54,7 +54,8 @@ namespace sopcs.Tests
             Assert.Equal(784, SoundSystem.divisor);
             Assert.False(SoundSystem.requestsoundevent(Soundevent.TARGET_FIRED, SOUND_PRIORITY.FIRING, 0));
             bomb.hitground();
-            SoundSystem.soundadjust();
+            for (int i = 0; i < 5; i++)
+                SoundSystem.soundadjust();
             Assert.Equal(0, SoundSystem.divisor);
         }
     }
