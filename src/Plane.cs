@@ -31,7 +31,7 @@ namespace sopcs
         /// <summary>
         /// A plane lands when it comes down this near to its runwayx.
         /// </summary>
-        private const int RUNWAY = 40;
+        private const int RUNWAY = 60;
         /// <summary>
         /// Frames that a wreck lies before the plane is back on its runway.
         /// </summary>
