@@ -27,6 +27,11 @@ namespace sopcs.Tests
             Assert.Equal(3, SopDefs.AdditionalOptions.level);
             Options.GetOptions(new[] { "-h" }, out help);
             Assert.True(help);
+            Options.GetOptions(new[] { "-m", "-join", "localhost", "5000" }, out help);
+            Assert.True(Defs.Defs.networkAvailable);
+            Assert.Equal("localhost", NetworkHelper.host);
+            Assert.Equal(5000, NetworkHelper.port);
+            Defs.Defs.networkAvailable = false;
             SopDefs.AdditionalOptions.soundflag = true;
         }
 
