@@ -136,7 +136,7 @@ namespace sopcs
                     nosedown();
                     if (yv.integer > -SopDefs.maxspeed)
                         yv = yv - 1;
-                    move();
+                    moveinworld();
                     SoundSystem.requesttone(this, SOUND_PRIORITY.PLANE_FALLING);
                     break;
                 default:
@@ -145,10 +145,6 @@ namespace sopcs
             }
             if (state == State.FALLING || wounded())
                 myDataContainer.AddToObjectList(new Smoke(this, mySdl, myDataContainer));
-            // The plane stays in the world: AddToCollisionCheck reads the ground under it.
-            x.Assign(Math.Max(0, Math.Min(x.integer, Misc.MAX_X - PLANE_WIDTH - 1)));
-            if (y.integer > Misc.MAX_Y)
-                y.Assign(Misc.MAX_Y);
             sprite = mySdl.SpriteData(Spritetype.PLANE, colour == InitSDL.Colour.cyan ? 0 : 1, angle);
             return true;
         }
@@ -176,8 +172,8 @@ namespace sopcs
             else if (state == State.WOUNDSTALL)
                 state = State.WOUNDED;
             setvel(speed, angle);
-            move();
-            groundy = myDataContainer.ground[Math.Max(0, Math.Min(x.integer, Misc.MAX_X - PLANE_WIDTH - 1)) + PLANE_WIDTH / 2];
+            moveinworld();
+            groundy = myDataContainer.ground[x.integer + PLANE_WIDTH / 2];
             if (y.integer - PLANE_HEIGHT < groundy)
             {
                 // Slow and level over its own runway it lands; anywhere else the ground is a
@@ -213,6 +209,21 @@ namespace sopcs
                 if (!infinitebombs)
                     bombs--;
             }
+        }
+
+        /// <summary>
+        /// Moves, but never out of the world (AddToCollisionCheck reads the ground under the
+        /// plane) nor over its ceiling.
+        /// </summary>
+        private void moveinworld()
+        {
+            move();
+            if (x.integer < 0)
+                x.Assign(0);
+            else if (x.integer > Misc.MAX_X - PLANE_WIDTH - 1)
+                x.Assign(Misc.MAX_X - PLANE_WIDTH - 1);
+            if (y.integer > Misc.MAX_Y)
+                y.Assign(Misc.MAX_Y);
         }
 
         /// <summary>
