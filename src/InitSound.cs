@@ -68,13 +68,13 @@ namespace sopcs
 			for (int i = 0; i < samples.Length; i++)
 			{
 				// A tone over half the sample rate (a rest is 32000 Hz) cannot be played: silence.
-				if (divisor == 0 || SoundSystem.CLOCK / divisor > RATE / 2)
+				if (divisor == 0 || InitTimer.clockTickRate / divisor > RATE / 2)
 				{
 					samples[i] = 0;
 					continue;
 				}
-				// A wave lasts divisor clock cycles, that is divisor * RATE / CLOCK samples.
-				phase = (phase + SoundSystem.CLOCK) % ((long)divisor * RATE);
+				// A wave lasts divisor clock cycles, that is divisor * RATE / clockTickRate samples.
+				phase = (phase + InitTimer.clockTickRate) % ((long)divisor * RATE);
 				samples[i] = (short)(phase < (long)divisor * RATE / 2 ? 6000 : -6000);
 			}
 			Marshal.Copy(samples, 0, stream, samples.Length);

@@ -15,8 +15,6 @@ namespace sopcs
     /// </summary>
     public class SoundSystem
     {
-        public const int CLOCK = 1193182;
-
         /// <summary>
         /// The divisor that sounds now.
         /// </summary>
