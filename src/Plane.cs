@@ -324,7 +324,6 @@ namespace sopcs
             if (state == State.CRASHED)
                 return;
             createexplosion(4, 2, true);
-            SoundSystem.requestsoundevent(Soundevent.EXPLOSION, SOUND_PRIORITY.EXPLOSION, 0);
             crater(ref myDataContainer);
             state = State.CRASHED;
             hitcounter = CRASHCOUNT;

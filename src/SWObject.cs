@@ -186,6 +186,8 @@ namespace sopcs
 		}
 		protected void createexplosion(int speed, int step, bool pilotflag, bool noisy)
 		{
+			// Every explosion sounds, whatever the fragments' numbers make of noisy below.
+			SoundSystem.requestsoundevent(Soundevent.EXPLOSION, SOUND_PRIORITY.EXPLOSION, 0);
 			// With step 1 this makes 15 fragments, with step 2 eight, and so on.
 			for (int i = 1; i <= 15; i += step)		// create 15 fragments
 			{

@@ -183,7 +183,6 @@ namespace sopcs
                 return;
             state = State.DESTROYED;
             createexplosion(4, 1, false, noisy);
-            SoundSystem.requestsoundevent(Soundevent.EXPLOSION, SOUND_PRIORITY.EXPLOSION, 0);
             ObjectHelper.scoretarget(mySdl.screen, this, 100);
             if (AllDestroyed(myDataContainer, colour))
                 Program.endgame(myDataContainer, colour);

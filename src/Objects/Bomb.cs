@@ -57,7 +57,6 @@ namespace sopcs.Objects
             life = -1;
             stopsound();
             createexplosion(4, 3, false);
-            SoundSystem.requestsoundevent(Soundevent.EXPLOSION, SOUND_PRIORITY.EXPLOSION, 0);
         }
 
         /// <summary>

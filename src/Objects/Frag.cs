@@ -4,7 +4,8 @@ namespace sopcs.Objects
 {
     /// <summary>
     /// A fragment of an explosion: it flies and falls through what it hits, and ends on the
-    /// ground or when its life runs out.
+    /// ground or when its life runs out. Its explosion's sound is asked for by createexplosion,
+    /// so noisy is not read here.
     /// </summary>
     public class Frag : SWObject
     {
@@ -26,8 +27,6 @@ namespace sopcs.Objects
             width = FRAG_WIDTH;
             height = FRAG_HEIGHT;
             life = FRAGLIFE;
-            if (noisy)
-                SoundSystem.requestsoundevent(Soundevent.EXPLOSION, SOUND_PRIORITY.EXPLOSION, 0);
         }
 
         public override bool update()
