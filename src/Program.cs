@@ -383,7 +383,10 @@ namespace sopcs
 			{
 				SWObject obj = LLNode.Value;
 				bool active = obj.update();
-				obj.AddToCollisionCheck();
+				if (active)
+				{
+					obj.AddToCollisionCheck();
+				}
 				foreach (SWObject child in obj.childlist)
 				{
 					dataContainer.AddToObjectList(child);

@@ -49,6 +49,10 @@ namespace sopcs.Tests
             Collide(target, ShotAt(level, target));
             Assert.Equal(2, target.hitcounter);
             Assert.Empty(CollisionHelper.collisionMap);
+            // A bullet that hits leaves play on its next update, before it can hit again.
+            level.AddToObjectList(ShotAt(level, target));
+            Game.Frame(level, 2);
+            Assert.Equal(2, target.hitcounter);
         }
 
         [Fact]
@@ -156,9 +160,18 @@ namespace sopcs.Tests
             DataContainer level = Game.Level(Gamemode.SINGLE);
             Flock flock = Game.All<Flock>(level).First();
             int birds = Game.All<Bird>(level).Length;
-            Collide(flock, ShotAt(level, flock));
+            // Two bullets strike the flock in one frame and stay for their whole life: the flock
+            // scatters once, and each of the two birds that meet them is charged once and gone.
+            Bullet second = ShotAt(level, flock);
+            second.x.Assign(second.x.integer + 4);
+            level.AddToObjectList(ShotAt(level, flock));
+            level.AddToObjectList(second);
+            Game.Frame(level);
             Assert.Equal(birds + 8, Game.All<Bird>(level).Length);
-            Assert.False(flock.update());
+            Game.Frame(level, 9);
+            Assert.DoesNotContain(flock, level.ObjectList);
+            Assert.Equal(birds + 6, Game.All<Bird>(level).Length);
+            Assert.Equal(-50, GameContainer.player.score);
         }
 
         [Fact]

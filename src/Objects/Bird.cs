@@ -73,7 +73,8 @@ namespace sopcs.Objects
 
         public override void docollision(SWObject obj)
         {
-            if (!Misc.IsInstanceOf(typeof(Bird), obj) && !Misc.IsInstanceOf(typeof(Flock), obj) && !Misc.IsInstanceOf(typeof(Smoke), obj))
+            // A bird already killed this frame is charged no more.
+            if (life != -1 && !Misc.IsInstanceOf(typeof(Bird), obj) && !Misc.IsInstanceOf(typeof(Flock), obj) && !Misc.IsInstanceOf(typeof(Smoke), obj))
             {
                 // A scoring hit kills the bird. Otherwise it only bounces.
                 life = ObjectHelper.scorepenalty( mySdl.screen, obj, 25) ?  -1 : -2;

@@ -54,7 +54,8 @@ namespace sopcs.Objects
 			return true;
 		}
 		public override void docollision(SWObject obj) {
-            if (!Misc.IsInstanceOf(typeof(Bird), obj) && !Misc.IsInstanceOf(typeof(Flock), obj) && !Misc.IsInstanceOf(typeof(Smoke), obj)) {
+            // A flock already struck this frame scatters no second set of birds.
+            if (life != -1 && !Misc.IsInstanceOf(typeof(Bird), obj) && !Misc.IsInstanceOf(typeof(Flock), obj) && !Misc.IsInstanceOf(typeof(Smoke), obj)) {
                 for (int b = 0; b < 8; b++) {
                     myDataContainer.AddToObjectList(new Bird(mySdl, myDataContainer, this, b));
                 }
