@@ -201,6 +201,7 @@ namespace sopcs
 			GameContainer.Init();
 			if (Options.debugGround || Options.debugDisplay)
 			{
+				KeyboardHelper.Init(Options.UseJoystick() ? new Joystick() : null);
 				if (Options.debugGround) DebugGround(mySdl, myTimer); else DebugDisplay(mySdl, myTimer);
 				return;
 			}

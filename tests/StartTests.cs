@@ -43,16 +43,20 @@ namespace sopcs.Tests
             Assert.Throws<ArgumentException>(() => Options.GetOptions(new[] { "-l" }, out help));
             Assert.Throws<ArgumentException>(() => Options.GetOptions(new[] { "-l", "9" }, out help));
             Assert.Throws<ArgumentException>(() => Options.GetOptions(new[] { "-m" }, out help));
+            Assert.Equal("-join needs a value", Assert.Throws<ArgumentException>(() => Options.GetOptions(new[] { "-join", "localhost" }, out help)).Message);
         }
 
         [Fact]
         public void DebugScreensEndOnEscape()
         {
-            Options.input = Input.NOINPUT;
+            bool help;
+            Options.GetOptions(new[] { "-ground", "-1" }, out help);
+            KeyboardHelper.Init(null); // as at the start: no joystick handed on yet
             SopDefs.processedtimerticks = 0;
-            Game.Key(Tao.Sdl.Sdl.SDLK_PERIOD, true);
             Game.Key(Tao.Sdl.Sdl.SDLK_ESCAPE, true);
-            Game.Call("DebugGround", Game.MySdl, new InitTimer());
+            Game.Call("Run", Game.MySdl);
+            Options.debugGround = false;
+            Options.input = Input.NOINPUT;
             SopDefs.processedtimerticks = 0;
             Game.Key(Tao.Sdl.Sdl.SDLK_PERIOD, true);
             Game.Key(Tao.Sdl.Sdl.SDLK_ESCAPE, true);
