@@ -30,16 +30,16 @@ namespace sopcs
                     case "-3": input = Input.IBMKeyboard; break;
                     case "-4": input = Input.Keyboard; break;
                     case "-q": SopDefs.AdditionalOptions.soundflag = false; break;
-                    case "-l": SopDefs.AdditionalOptions.level = Number(args, ++i, 0, 6); break;
-                    case "-latency": SopDefs.AdditionalOptions.latency = Number(args, ++i, 1, 100); break;
+                    case "-l": SopDefs.AdditionalOptions.level = Number(args, ++i, "-l", 0, 6); break;
+                    case "-latency": SopDefs.AdditionalOptions.latency = Number(args, ++i, "-latency", 1, 100); break;
                     case "-listen":
-                        NetworkHelper.port = Number(args, ++i, 1, 65535);
+                        NetworkHelper.port = Number(args, ++i, "-listen", 1, 65535);
                         NetworkHelper.host = null;
                         Defs.Defs.networkAvailable = true;
                         break;
                     case "-join":
-                        NetworkHelper.host = Value(args, ++i);
-                        NetworkHelper.port = Number(args, ++i, 1, 65535);
+                        NetworkHelper.host = Value(args, ++i, "-join");
+                        NetworkHelper.port = Number(args, ++i, "-join", 1, 65535);
                         Defs.Defs.networkAvailable = true;
                         break;
                     case "-ground": debugGround = true; break;
@@ -51,18 +51,18 @@ namespace sopcs
                 throw new ArgumentException("-m needs -listen or -join");
         }
 
-        private static string Value(string[] args, int i)
+        private static string Value(string[] args, int i, string name)
         {
             if (i >= args.Length)
-                throw new ArgumentException(args[i - 1] + " needs a value");
+                throw new ArgumentException(name + " needs a value");
             return args[i];
         }
 
-        private static int Number(string[] args, int i, int min, int max)
+        private static int Number(string[] args, int i, string name, int min, int max)
         {
             int n;
-            if (!int.TryParse(Value(args, i), out n) || n < min || n > max)
-                throw new ArgumentException(args[i - 1] + " takes a number from " + min + " to " + max);
+            if (!int.TryParse(Value(args, i, name), out n) || n < min || n > max)
+                throw new ArgumentException(name + " takes a number from " + min + " to " + max);
             return n;
         }
 
