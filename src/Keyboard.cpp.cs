@@ -44,7 +44,6 @@ namespace sopcs
 		//-------------------------------------------- Keyboard.flushkeybuf();
 		public static void flushkeybuf()
 		{
-			SopwithEvents.pollEvents();
 			//clear the key and button events (keep the rest)
 			var removeList = new List<Tao.Sdl.Sdl.SDL_Event>();
 			

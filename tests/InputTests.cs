@@ -22,6 +22,23 @@ namespace sopcs.Tests
         }
 
         [Fact]
+        public void KeyEventsWaitUntilTakenAndOthersAreDropped()
+        {
+            Game.Level(Gamemode.SINGLE);
+            Tao.Sdl.Sdl.SDL_Event quit = new Tao.Sdl.Sdl.SDL_Event();
+            quit.type = Tao.Sdl.Sdl.SDL_QUIT;
+            Assert.Equal(0, Tao.Sdl.Sdl.SDL_PushEvent(out quit));
+            Tao.Sdl.Sdl.SDL_Event escape = new Tao.Sdl.Sdl.SDL_Event();
+            escape.type = escape.key.type = Tao.Sdl.Sdl.SDL_KEYDOWN;
+            escape.key.keysym.sym = Tao.Sdl.Sdl.SDLK_ESCAPE;
+            Assert.Equal(0, Tao.Sdl.Sdl.SDL_PushEvent(out escape));
+            KeyboardHelper.flushkeybuf();
+            Assert.Equal((int)KeyDefinition.KEY_BREAK, KeyboardHelper.inkeys());
+            Assert.Empty(SopwithEvents.events);
+            Game.ReleaseKeys();
+        }
+
+        [Fact]
         public void NetworkPlayExchangesKeysAndBuildsBothPlanes()
         {
             TcpListener peer = new TcpListener(IPAddress.Loopback, 0);
