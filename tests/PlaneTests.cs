@@ -30,6 +30,12 @@ namespace sopcs.Tests
         }
 
         [Fact]
+        public void FixedPointSubtractionBorrowsFromTheWholePart()
+        {
+            Assert.Equal("int:3,frac:32768", (5 - new S_fix(1, 0x8000)).ToString());
+        }
+
+        [Fact]
         public void StallsWhenTooSlowAndDropsItsNose()
         {
             DataContainer level = Game.Level(Gamemode.SINGLE);
