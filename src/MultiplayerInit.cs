@@ -14,10 +14,8 @@ namespace sopcs
 			bool cyanislocal = NetworkHelper.host == null;
 			Playerplane cyan = new Playerplane(1270, InitSDL.Colour.cyan, false, !cyanislocal, SopDefs.singleplayermaxlives, false, false, false, container, sdl);
 			Playerplane magenta = new Playerplane(1720, InitSDL.Colour.magenta, true, cyanislocal, SopDefs.singleplayermaxlives, false, false, false, container, sdl);
-			// InitLevel's search for the head planes stops at the first cyan plane in network play,
-			// so the magenta plane goes first.
-			container.AddToObjectList(magenta);
 			container.AddToObjectList(cyan);
+			container.AddToObjectList(magenta);
 			GameContainer.player = cyanislocal ? cyan : magenta;
 		}
 	}

@@ -458,7 +458,7 @@ namespace sopcs
                 AddEnemyPlanes(container, sdl);
             }
             // headplanes holds the first cyan plane and, only in multiplayer, the first magenta
-            // plane. The single-player loop never fills slot 1, so it runs through the whole list.
+            // plane. The single-player loop stops at the first cyan plane.
             GameContainer.headplanes[0] = null;
             GameContainer.headplanes[1] = null;
             foreach (SWObject obj in container.ObjectList)
@@ -469,7 +469,7 @@ namespace sopcs
                     if ((plane.colour == InitSDL.Colour.cyan) && (GameContainer.headplanes[0] == null))
                     {
                         GameContainer.headplanes[0] = plane;
-                        if (Options.IsMultiplayer())
+                        if (!Options.IsMultiplayer())
                         {
                             break;
                         }

@@ -65,11 +65,11 @@ namespace sopcs.Tests
             DataContainer level = Game.Level(Gamemode.MULTIPLE);
             Playerplane[] planes = Game.All<Playerplane>(level);
             Assert.Equal(2, planes.Length);
-            Assert.Equal(InitSDL.Colour.magenta, planes[0].colour);
-            Assert.Equal(InitSDL.Colour.cyan, planes[1].colour);
-            Assert.Same(planes[0], GameContainer.player);
-            Assert.Same(planes[1], GameContainer.headplanes[0]);
-            Assert.Same(planes[0], GameContainer.headplanes[1]);
+            Assert.Equal(InitSDL.Colour.cyan, planes[0].colour);
+            Assert.Equal(InitSDL.Colour.magenta, planes[1].colour);
+            Assert.Same(planes[1], GameContainer.player);
+            Assert.Same(planes[0], GameContainer.headplanes[0]);
+            Assert.Same(planes[1], GameContainer.headplanes[1]);
             Options.gameMode = Gamemode.SINGLE;
         }
     }
