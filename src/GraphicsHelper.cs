@@ -169,7 +169,7 @@ namespace sopcs
                 s.Append(' ');
 
             // Cyan's score goes at x=32 and the other at 88, on the bottom text row (y=392).
-            drawstr(screen, 32 + (plane.colour == InitSDL.Colour.cyan ? 0 : 56), 400 - 8, plane.colour,
+            drawstr(screen, 32 + (plane.colour == InitSDL.Colour.cyan ? 0 : 56), InitSDL.screen_height - 8, plane.colour,
                     GraphicsHelper.Drawcharmode.BLACK_BACKGROUND, s.ToString());
         }
         
@@ -188,7 +188,7 @@ namespace sopcs
         {
            // Flips the Y axis: game y grows upward and screen y downward, with a 400-pixel-tall
            // play area.
-           return 400 - InitSDL.zoomy() - (y - screendown()) * InitSDL.zoomy();
+           return InitSDL.screen_height - InitSDL.zoomy() - (y - screendown()) * InitSDL.zoomy();
         }
         #endregion
         internal static void updatescreen( InitSDL mySdl, DataContainer dataContainer)
@@ -233,7 +233,7 @@ namespace sopcs
             displayammogauge(mySdl.screen, GameContainer.player);
 
             if (SopDefs.gameover)
-                GraphicsHelper.drawstr(mySdl.screen, 320 - 7 * 8 / 2, 400 / 2 - 4, InitSDL.Colour.magenta, Drawcharmode.TRANSPARENT_BACKGROUND, "THE END");
+                GraphicsHelper.drawstr(mySdl.screen, InitSDL.screen_width / 2 - 7 * 8 / 2, InitSDL.screen_height / 2 - 4, InitSDL.Colour.magenta, Drawcharmode.TRANSPARENT_BACKGROUND, "THE END");
 
             DisplayScreen(mySdl.screen);
             #endregion
@@ -254,7 +254,7 @@ namespace sopcs
         {
             if (screen.MustLock)
                 screen.Lock();
-            for (int x = 0; x < 640; x++)
+            for (int x = 0; x < InitSDL.screen_width; x++)
             {
                 // A dotted line marks the ceiling of the world.
                 putpixel(screen, x, (Misc.MAX_Y - screendown) * InitSDL.zoomy(), ((x & 1) == 1) ? InitSDL.Colour.green : InitSDL.Colour.black);
@@ -267,7 +267,7 @@ namespace sopcs
         {
             int prevh = screenground[optionalArrayOffset] - height;
             int tmpLevel = screenground[optionalArrayOffset] - height;
-            for (int x = 0; x < 640; )
+            for (int x = 0; x < InitSDL.screen_width; )
             {
                 int z = tmpLevel;
                 tmpLevel = screenground[optionalArrayOffset++] - height;
@@ -276,7 +276,7 @@ namespace sopcs
                     prevh = tmpLevel;
                     if (tmpLevel == prevh)
                     {
-                        putpixel_(screen, x, 400 - (1 + prevh) * InitSDL.zoomy(), GroundColor);
+                        putpixel_(screen, x, InitSDL.screen_height - (1 + prevh) * InitSDL.zoomy(), GroundColor);
                     }
                     if (z != prevh && z != prevh - 1 && z != prevh + 1)
                     {
@@ -284,7 +284,7 @@ namespace sopcs
                         {
                             for (int i = z - 1; i > prevh; i--)
                             {
-                                int pos = 400 - (1 + i) * InitSDL.zoomy();
+                                int pos = InitSDL.screen_height - (1 + i) * InitSDL.zoomy();
                                 putpixel_(screen, x, pos, GroundColor);
                                 putpixel_(screen, x, pos + 1, GroundColor);
                             }
@@ -297,7 +297,7 @@ namespace sopcs
 
         private static void DrawScaledGround(Surface screen, int[] screenground, int optionalArrayOffset, int height)
         {
-            for (int x = 0; x < 640; x++)
+            for (int x = 0; x < InitSDL.screen_width; x++)
             {
                 putpixel_(screen, x, screenground[optionalArrayOffset + x], GroundColor);
             }
@@ -313,7 +313,7 @@ namespace sopcs
         {
             int prevh = screenground[optionalArrayOffset] - height; // firstground height but with height adjustment
             int z;
-            for (int x = 0; x < 640; )
+            for (int x = 0; x < InitSDL.screen_width; )
             {
                 // The offset grows once per ground column, so the array needs 640/zoomx entries
                 // after screenleft.
@@ -321,18 +321,18 @@ namespace sopcs
                 for (int d = 0; d < InitSDL.zoomx(); d++)
                 {
                     if (z == prevh)
-                        putpixel_(screen, x, 400 - (1 + prevh) * InitSDL.zoomy(), GroundColor);
+                        putpixel_(screen, x, InitSDL.screen_height - (1 + prevh) * InitSDL.zoomy(), GroundColor);
                     else if (z > prevh)
                         do
                         {
                             for (int y = (1 + prevh) * InitSDL.zoomy(); y < (2 + prevh) * InitSDL.zoomy(); y++)
-                                putpixel_(screen, x, 400 - y, GroundColor);
+                                putpixel_(screen, x, InitSDL.screen_height - y, GroundColor);
                         } while ((++prevh) != z);
                     else
                         do
                         {
                             for (int y = (1 + prevh) * InitSDL.zoomy(); y > prevh * InitSDL.zoomy(); y--)
-                                putpixel_(screen, x, 400 - y, GroundColor);
+                                putpixel_(screen, x, InitSDL.screen_height - y, GroundColor);
                         } while ((--prevh) != z);
                     x++;
                 }
@@ -356,18 +356,18 @@ namespace sopcs
                 for (int y = 0; y < InitSDL.zoomx(); y++)
                 {
                     if (z == prevh)
-                        drawnGround[x] = 400 - (1 + prevh) * InitSDL.zoomy();
+                        drawnGround[x] = InitSDL.screen_height - (1 + prevh) * InitSDL.zoomy();
                     else if (z > prevh)
                         do
                         {
                             for (int yy = (1 + prevh) * InitSDL.zoomy(); yy < (2 + prevh) * InitSDL.zoomy(); yy++)
-                                drawnGround[x] = 400 - yy;
+                                drawnGround[x] = InitSDL.screen_height - yy;
                         } while ((++prevh) != z);
                     else
                         do
                         {
                             for (int yy = (1 + prevh) * InitSDL.zoomy(); yy > prevh * InitSDL.zoomy(); yy--)
-                                drawnGround[x] = 400 - yy;
+                                drawnGround[x] = InitSDL.screen_height - yy;
                         } while ((--prevh) != z);
                     x++;
                 }
@@ -381,7 +381,7 @@ namespace sopcs
 
             int prevh = -1; // <0 means irreleveant value
 
-            for (int x = 0; x < 640; x++)
+            for (int x = 0; x < InitSDL.screen_width; x++)
             {
                 for (int d = 1; d <= InitSDL.zoomx(); d++)
                 {
@@ -389,8 +389,8 @@ namespace sopcs
                     if (x == 0)
 				        prevh = z;
 				
-			        putpixel_(screen, x, 400 - ( 1 + z) * InitSDL.zoomy(), GroundColor);
-                    w.WriteLine("x/y:"+x+"/"+(400 - (1 + z) * InitSDL.zoomy()));
+			        putpixel_(screen, x, InitSDL.screen_height - ( 1 + z) * InitSDL.zoomy(), GroundColor);
+                    w.WriteLine("x/y:"+x+"/"+(InitSDL.screen_height - (1 + z) * InitSDL.zoomy()));
 
 			        if (prevh != z && prevh != z - 1 && prevh != z + 1)
 			        {
@@ -398,14 +398,14 @@ namespace sopcs
 				        {
 					        for (int y = prevh + 1; y < z; y++)
 					        {
-						        putpixel_(screen, x, 400 - ( 1 + y) * InitSDL.zoomy(), GroundColor);
+						        putpixel_(screen, x, InitSDL.screen_height - ( 1 + y) * InitSDL.zoomy(), GroundColor);
 					        }
 				        }
 				        else
 				        {
 					        for (int y = prevh - 1; y > z; y--)
 					        {
-						        putpixel_(screen, x, 400 - (1 + y) * InitSDL.zoomy(), GroundColor);
+						        putpixel_(screen, x, InitSDL.screen_height - (1 + y) * InitSDL.zoomy(), GroundColor);
 					        }
 				        }
 			        }
@@ -435,7 +435,7 @@ namespace sopcs
 
             // Sets where we want to blit this sprite to, and puts us in the game window plane.
             dest.x = (short)x;
-            dest.y = (short)(400 - InitSDL.zoomy() - y);
+            dest.y = (short)(InitSDL.screen_height - InitSDL.zoomy() - y);
 
             Sdl.SDL_BlitSurface(src, ref src_temp, dst, ref dest);
         }
@@ -449,19 +449,19 @@ namespace sopcs
 
             // Objects with no sprite count as off screen, so they are neither drawn nor tested
             // further.
-            return x + obj.width * InitSDL.zoomx() > 0 && x < 640 && y > 0 && y - obj.height * InitSDL.zoomy() < 399 && obj.sprite != null;
+            return x + obj.width * InitSDL.zoomx() > 0 && x < InitSDL.screen_width && y > 0 && y - obj.height * InitSDL.zoomy() < 399 && obj.sprite != null;
         }
 
         static int screendown()
         {
             // Keeps the player vertically centred, but never scrolls below the ground level 0.
-            return Math.Max(0, GameContainer.player.y.integer - (200 + Plane.PLANE_HEIGHT) / 2);
+            return Math.Max(0, GameContainer.player.y.integer - (InitSDL.units_per_screen_height + Plane.PLANE_HEIGHT) / 2);
         }
         static int screenleft()
         {
             // Keeps the player horizontally centred, clamped so the view never passes either end
             // of the world.
-            return Math.Max(0, Math.Min(GameContainer.player.x.integer - (320 - Plane.PLANE_WIDTH) / 2, (Misc.MAX_X - 320)));
+            return Math.Max(0, Math.Min(GameContainer.player.x.integer - (InitSDL.units_per_screen_width - Plane.PLANE_WIDTH) / 2, (Misc.MAX_X - InitSDL.units_per_screen_width)));
         }
 
         /// <summary>
@@ -516,7 +516,7 @@ namespace sopcs
                 putpixel(surface, Defs.Defs.screen_center_x(), prevh, InitSDL.Colour.green);
                 putpixel(surface, initialTmpLevel, prevh, InitSDL.Colour.green);
             }
-            for (int x = 0; x < 640; x++)
+            for (int x = 0; x < InitSDL.screen_width; x++)
                 putpixel(surface, x, Misc.WINDOW_BORDER, InitSDL.Colour.green);
         }
 

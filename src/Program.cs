@@ -77,7 +77,7 @@ namespace sopcs
             while (key != (int)KeyDefinition.KEY_BREAK)
             {
                 key = KeyboardHelper.inkeys();
-                if (key == 0x04)
+                if (key == (int)KeyDefinition.KEY_PLANEUP)
                 {
                     // in here, '<' was either pressed, or held.
                     // ignore this key if we're at the starting position.
@@ -85,11 +85,11 @@ namespace sopcs
                         row--;
                 }
                 else
-                    if (key == 0x08)
+                    if (key == (int)KeyDefinition.KEY_BOMB)
                     {
                         // in here, '>' was either pressed, or held
                         // ignore this key if we're at the end point.
-                        if (row < Misc.MAX_X - 320)
+                        if (row < Misc.MAX_X - InitSDL.units_per_screen_width)
                             row++;
                     }
 
@@ -447,7 +447,7 @@ namespace sopcs
             deepclear(ref container);
             if(!Options.IsMultiplayer())
             {
-                container.AddToObjectList(GameContainer.player = new Playerplane(1270, InitSDL.Colour.cyan, false, false, 5, false, Options.gameMode == Gamemode.NOVICE, Options.gameMode == Gamemode.NOVICE, container, sdl));
+                container.AddToObjectList(GameContainer.player = new Playerplane(1270, InitSDL.Colour.cyan, false, false, SopDefs.singleplayermaxlives, false, Options.gameMode == Gamemode.NOVICE, Options.gameMode == Gamemode.NOVICE, container, sdl));
             }
             else
             {

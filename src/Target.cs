@@ -68,7 +68,7 @@ namespace sopcs
 				myDataContainer.ground[index] = y.integer;
             }
             // y is the top edge, so it is raised by the height after the ground has been written.
-            y.integer += 16;
+            y.integer += TARGET_HEIGHT;
             xv.Assign( 0 );
             yv.Assign( 0 );
             hitcounter = 0;

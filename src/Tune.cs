@@ -133,7 +133,7 @@ namespace sopcs
 			
 			// Converts the frequency into a divisor of the 1193182 Hz PC timer clock; a rest uses
 			// 32000 as its frequency.
-			tone = (ushort)(1193182L / tone);
+			tone = (ushort)(InitTimer.clockTickRate / tone);
 			
 			ticks += (int)((dur * tempo) / (mult * 60)) >> 1;
 		}
