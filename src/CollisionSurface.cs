@@ -27,9 +27,7 @@ namespace sopcs
 
             for (int y = 0; y < Height; y++) {
                 for (int x = 0; x < Width; x++) {
-                    Color c;
-                    c = this.GetPixel(new Point(x,y));
-                    collisionArray[x,y] = (c != black) ? true : false;
+                    collisionArray[x,y] = this.GetPixel(new Point(x,y)) != black;
                 }
             }
         }

@@ -202,7 +202,7 @@ namespace sopcs
                 if (onscreen(swo))
                 {
                     putimage(GameCoordinate2ScreenCoordinate(swo),
-                        (Surface)swo.sprite,
+                        swo.sprite,
                         mySdl.screen,
                         swo.width,
                         swo.height);

@@ -24,16 +24,15 @@ namespace sopcs
 			SopwithEvents.pollEvents();
 			foreach (Tao.Sdl.Sdl.SDL_Event ev in SopwithEvents.events)
 			{
-				var curKeyEvent = ev;
-				switch (curKeyEvent.type)
+				switch (ev.type)
 				{
 					case Tao.Sdl.Sdl.SDL_KEYDOWN:
-						if (curKeyEvent.key.keysym.sym >= 1 && curKeyEvent.key.keysym.sym <= 255)
+						if (ev.key.keysym.sym >= 1 && ev.key.keysym.sym <= 255)
 						{
 							// Removing inside the foreach is survivable only because the method
 							// returns at once.
-							SopwithEvents.events.Remove(curKeyEvent);
-						    return curKeyEvent.key.keysym.sym;
+							SopwithEvents.events.Remove(ev);
+						    return ev.key.keysym.sym;
 						}
 						break;
 				}
@@ -81,13 +80,12 @@ namespace sopcs
 			var removeList = new List<Tao.Sdl.Sdl.SDL_Event>();
 			foreach (Tao.Sdl.Sdl.SDL_Event curEvent in SopwithEvents.events)
 			{
-				var curKeyEvent = curEvent;
 				bool removeEvent = true;
-				switch (curKeyEvent.type)
+				switch (curEvent.type)
 				{
 					case Tao.Sdl.Sdl.SDL_KEYDOWN:
 					case Tao.Sdl.Sdl.SDL_KEYUP:
-						switch(curKeyEvent.key.keysym.sym)
+						switch(curEvent.key.keysym.sym)
 						{
 						    case Tao.Sdl.Sdl.SDLK_z:              key = (int)KeyDefinition.KEY_ROTLEFT;       break;
 						    case Tao.Sdl.Sdl.SDLK_x:            key = (int)KeyDefinition.KEY_ROTRIGHT;      break;
@@ -109,7 +107,7 @@ namespace sopcs
 
 						if (key != 0)
 						{
-							if (curKeyEvent.type == Tao.Sdl.Sdl.SDL_KEYUP)
+							if (curEvent.type == Tao.Sdl.Sdl.SDL_KEYUP)
 							{
 								if ((key & keysprev) != 0)
 									keysnext &= ~key;

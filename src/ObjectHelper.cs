@@ -42,8 +42,8 @@ namespace sopcs {
 			else {
 				// In two-player play a cyan loss scores for the second plane, any other colour for
 				// the first.
-				GameContainer.headplanes[(int)(destroyed.colour==InitSDL.Colour.cyan?1:0)].score+=score;
-				GraphicsHelper.displayscore(screen,GameContainer.headplanes[(int)(destroyed.colour==InitSDL.Colour.cyan?1:0)]);
+				GameContainer.headplanes[destroyed.colour==InitSDL.Colour.cyan?1:0].score+=score;
+				GraphicsHelper.displayscore(screen,GameContainer.headplanes[destroyed.colour==InitSDL.Colour.cyan?1:0]);
 			}
 		}
 

@@ -59,10 +59,9 @@ namespace sopcs
         {
             // generic vars
             Mouse.ShowCursor = true;
-            uint speedtick = 0;
             // Syncs the processed tick count with the timer before the loop, so the first frame
             // does not see a backlog of ticks.
-            speedtick = processtimerticks(speedtick, myTimer);
+            uint speedtick = processtimerticks(0, myTimer);
 
             // level specific vars
             int row = 50; // distance above ground level
@@ -142,10 +141,8 @@ namespace sopcs
                 // do the main loop procedure after.
                 if (key != 0)
                 {
-                    // speedtick is reset on each pass here, so the call only drains pending timer
-                    // ticks and the result is not used for pacing.
-                    uint speedtick = 0;
-                    speedtick = processtimerticks(speedtick, myTimer);
+                    // The call only drains pending timer ticks; its result is not used for pacing.
+                    processtimerticks(0, myTimer);
 
                     // some buffer references.
                     CollisionSurface srf = allVals.ElementAt(index);
@@ -562,27 +559,15 @@ namespace sopcs
 		private static Input GetControl(Surface screen, InitTimer theTimer)
 		{
 			titlefield(screen);
-            Surface titlescreen = screen;
-			int xpos = 0 * InitSDL.zoomx();
-			GraphicsHelper.drawstr(titlescreen, xpos, 160 * InitSDL.zoomy(), InitSDL.Colour.white, GraphicsHelper.Drawcharmode.BLACK_BACKGROUND, "Key: 1 - Joystick with IBM Keyboard");
-			
-            Surface title1 = screen;
-			int xpos2 = 0 * InitSDL.zoomx();
-			GraphicsHelper.drawstr(title1, xpos2, (160 + 8 * 1) * InitSDL.zoomy(), InitSDL.Colour.white, GraphicsHelper.Drawcharmode.BLACK_BACKGROUND, "     2 - Joystick with non-IBM Keyboard");
-
-            Surface title2 = screen;
-            int xpos3 = 0 * InitSDL.zoomx();
-			GraphicsHelper.drawstr(title2, xpos3, (160 + 8 * 2) * InitSDL.zoomy(), InitSDL.Colour.white, GraphicsHelper.Drawcharmode.BLACK_BACKGROUND, "     3 - IBM Keyboard only");
-
-            Surface title3 = screen;
-            int xpos4 = 0 * InitSDL.zoomx();
-            GraphicsHelper.drawstr(title3, xpos4, (160 + 8 * 3) * InitSDL.zoomy(), InitSDL.Colour.white, GraphicsHelper.Drawcharmode.BLACK_BACKGROUND, "     4 - Non-IBM keyboard only");
+			GraphicsHelper.drawstr(screen, 0 * InitSDL.zoomx(), 160 * InitSDL.zoomy(), InitSDL.Colour.white, GraphicsHelper.Drawcharmode.BLACK_BACKGROUND, "Key: 1 - Joystick with IBM Keyboard");
+			GraphicsHelper.drawstr(screen, 0 * InitSDL.zoomx(), (160 + 8 * 1) * InitSDL.zoomy(), InitSDL.Colour.white, GraphicsHelper.Drawcharmode.BLACK_BACKGROUND, "     2 - Joystick with non-IBM Keyboard");
+			GraphicsHelper.drawstr(screen, 0 * InitSDL.zoomx(), (160 + 8 * 2) * InitSDL.zoomy(), InitSDL.Colour.white, GraphicsHelper.Drawcharmode.BLACK_BACKGROUND, "     3 - IBM Keyboard only");
+			GraphicsHelper.drawstr(screen, 0 * InitSDL.zoomx(), (160 + 8 * 3) * InitSDL.zoomy(), InitSDL.Colour.white, GraphicsHelper.Drawcharmode.BLACK_BACKGROUND, "     4 - Non-IBM keyboard only");
 
 			GraphicsHelper.DisplayScreen(screen);
 			while (true)
 			{
-				uint speedtick = 0;
-				speedtick = processtimerticks(speedtick, theTimer);
+				processtimerticks(0, theTimer);
 				// Convert.ToChar fails for codes outside the char range; a code of 0 (no key)
 				// matches no case, so the loop keeps polling.
 				switch (char.ToUpper(Convert.ToChar(KeyboardHelper.inkey())))
@@ -619,8 +604,7 @@ namespace sopcs
 			GraphicsHelper.DisplayScreen(screen);
 			while (true)
 			{
-				uint speedtick = 0;
-				speedtick = processtimerticks(speedtick, theTimer);
+				processtimerticks(0, theTimer);
 				char theKey = char.ToUpper(Convert.ToChar(KeyboardHelper.inkey()));
 				switch (theKey)
 				{

@@ -231,8 +231,8 @@ namespace sopcs
 				}
 
 				myDataContainer.AddToObjectList(new Frag(mySdl, myDataContainer, 
-					new S_fix(xpos, (ushort)0), 
-					new S_fix(ypos, (ushort)0), 
+					new S_fix(xpos, 0), 
+					new S_fix(ypos, 0), 
 					fragx, fragy, n, colour, 
 					n == 0 ? false : noisy)); // this is a damn mess, but a long string of
 											  // if/else statements just look really awful!

@@ -84,7 +84,7 @@ namespace sopcs
 				else if (char.IsLetter(note))
 				{
 					if (note >= 'A' && note <= 'G')
-						scaleindex = majorscale[(int)(note - 'A')];
+						scaleindex = majorscale[note - 'A'];
 					lastnoteletter = note;
 				}
 				else if (note == '>')

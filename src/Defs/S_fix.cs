@@ -81,7 +81,7 @@ namespace sopcs.Defs
 		// Operator Overload (-)
 		public static S_fix operator-(int lhs,S_fix rhs)
 		{
-			return (new S_fix(lhs, (ushort)0) - rhs);
+			return (new S_fix(lhs, 0) - rhs);
 		}
 		
 		// function thats seems to fit an assign nicely
