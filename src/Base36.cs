@@ -105,15 +105,15 @@ namespace sopcs
         #endregion
 
         /// <summary>
-        /// Parses names like "&lt;Type&gt;&lt;c1&gt;&lt;c2&gt;&lt;c3&gt;.png". The last seven
+        /// Parses names like "&lt;Type&gt;&lt;c1&gt;&lt;c2&gt;&lt;c3&gt;.bmp". The last seven
         /// characters must be three base-36 digits and an extension of four characters.
         /// </summary>
-        public Base36(string cppString)
+        public Base36(string fileName)
         {
-            this.a3 = CharToBase36(cppString[cppString.Length - 1 - 4]); //4 is size of .png
-            this.a2 = CharToBase36(cppString[cppString.Length - 2 - 4]);
-            this.a1 = CharToBase36(cppString[cppString.Length - 3 - 4]);
-            string type = cppString.Substring(0, cppString.Length - 3 - 4);
+            this.a3 = CharToBase36(fileName[fileName.Length - 1 - 4]); //4 is size of .bmp
+            this.a2 = CharToBase36(fileName[fileName.Length - 2 - 4]);
+            this.a1 = CharToBase36(fileName[fileName.Length - 3 - 4]);
+            string type = fileName.Substring(0, fileName.Length - 3 - 4);
             this.type = (Spritetype)Enum.Parse(typeof(Spritetype), type);
             index = 0;
             index = Index();

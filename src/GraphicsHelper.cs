@@ -17,7 +17,7 @@ namespace sopcs
         public enum Drawcharmode { BLACK_BACKGROUND, TRANSPARENT_BACKGROUND, XOR_CHARACTER }
         #endregion
 
-        public static int BombGaugeColor = InitSDL.Colour.tan;
+        public static int FuelGaugeColor = InitSDL.Colour.tan;
         public static int LifeGaugeColor = InitSDL.Colour.white;
         public static int GroundColor = InitSDL.Colour.white;
         public static int AmmoGaugeColor = InitSDL.Colour.white;
@@ -263,14 +263,14 @@ namespace sopcs
                 screen.Unlock();
         }
 
-        private static void drawgroundnew(Surface screen, int[] screenground, int optionalArrayOffset, int height)
+        private static void drawgroundnew(Surface screen, int[] screenground, int screenleft, int screendown)
         {
-            int prevh = screenground[optionalArrayOffset] - height;
-            int tmpLevel = screenground[optionalArrayOffset] - height;
+            int prevh = screenground[screenleft] - screendown;
+            int tmpLevel = screenground[screenleft] - screendown;
             for (int x = 0; x < InitSDL.screen_width; )
             {
                 int z = tmpLevel;
-                tmpLevel = screenground[optionalArrayOffset++] - height;
+                tmpLevel = screenground[screenleft++] - screendown;
                 for (int dd = 0; dd < InitSDL.zoomx(); dd++)
                 {
                     prevh = tmpLevel;
@@ -295,11 +295,11 @@ namespace sopcs
             }
         }
 
-        private static void DrawScaledGround(Surface screen, int[] screenground, int optionalArrayOffset, int height)
+        private static void DrawScaledGround(Surface screen, int[] screenground, int screenleft, int screendown)
         {
             for (int x = 0; x < InitSDL.screen_width; x++)
             {
-                putpixel_(screen, x, screenground[optionalArrayOffset + x], GroundColor);
+                putpixel_(screen, x, screenground[screenleft + x], GroundColor);
             }
 
     
@@ -309,15 +309,15 @@ namespace sopcs
         /// Walks 640 screen columns. Each ground column spans zoomx pixels. Steps in height are
         /// filled pixel by pixel so slopes draw as joined lines.
         /// </summary>
-        private static void drawground(Surface screen, int[] screenground, int optionalArrayOffset, int height)
+        private static void drawground(Surface screen, int[] screenground, int screenleft, int screendown)
         {
-            int prevh = screenground[optionalArrayOffset] - height; // firstground height but with height adjustment
+            int prevh = screenground[screenleft] - screendown; // firstground height but with height adjustment
             int z;
             for (int x = 0; x < InitSDL.screen_width; )
             {
                 // The offset grows once per ground column, so the array needs 640/zoomx entries
                 // after screenleft.
-                z = screenground[optionalArrayOffset++] - height;
+                z = screenground[screenleft++] - screendown;
                 for (int d = 0; d < InitSDL.zoomx(); d++)
                 {
                     if (z == prevh)
@@ -375,7 +375,7 @@ namespace sopcs
 
         }
 
-        private static void drawgroundnewBroken(Surface screen, int[] screenground, int optionalArrayOffset, int height)
+        private static void drawgroundnewBroken(Surface screen, int[] screenground, int screenleft, int screendown)
         {
             System.IO.StreamWriter w = System.IO.File.AppendText("new.txt");
 
@@ -385,7 +385,7 @@ namespace sopcs
             {
                 for (int d = 1; d <= InitSDL.zoomx(); d++)
                 {
-                    int z = screenground[optionalArrayOffset++] - height;
+                    int z = screenground[screenleft++] - screendown;
                     if (x == 0)
 				        prevh = z;
 				
@@ -471,41 +471,41 @@ namespace sopcs
         {
             int prevh = 0;
             int c = 0;
-            int overscanHgh = 0;
-            int initialTmpLevel = Defs.Defs.screen_center_x();
+            int highest = 0;
+            int mapx = Defs.Defs.screen_center_x();
 
             for (int x = 0; x < Misc.MAX_X; x++)
             {
                 // Takes the highest ground of each group of mapscalex columns, so peaks survive
                 // the downscale.
-                overscanHgh = Math.Max(data.Ground.originalground[x], overscanHgh);
+                highest = Math.Max(data.Ground.originalground[x], highest);
                 c++;
 
                 // accumulates the highest ground of mapscalex columns into one variable to scale it
                 if (c == Defs.Defs.mapscalex())
                 {
 
-                    overscanHgh /= Defs.Defs.mapscaley();
+                    highest /= Defs.Defs.mapscaley();
 
                     // Vertical runs join changes in height so the outline has no gaps.
-                    if (overscanHgh == prevh)
-                        putpixel(surface, initialTmpLevel, overscanHgh, InitSDL.Colour.green);
-                    else if (overscanHgh > prevh)
+                    if (highest == prevh)
+                        putpixel(surface, mapx, highest, InitSDL.Colour.green);
+                    else if (highest > prevh)
                         do
                         {
-                            putpixel(surface, initialTmpLevel, ++prevh, InitSDL.Colour.green);
-                        } while (prevh != overscanHgh);
+                            putpixel(surface, mapx, ++prevh, InitSDL.Colour.green);
+                        } while (prevh != highest);
                     else
                         do
                         {
-                            putpixel(surface, initialTmpLevel, --prevh, InitSDL.Colour.green);
-                        } while (prevh != overscanHgh);
-                    prevh = overscanHgh;
+                            putpixel(surface, mapx, --prevh, InitSDL.Colour.green);
+                        } while (prevh != highest);
+                    prevh = highest;
 
-                    putpixel(surface, initialTmpLevel, 0, InitSDL.Colour.green);
+                    putpixel(surface, mapx, 0, InitSDL.Colour.green);
 
-                    initialTmpLevel++;
-                    overscanHgh = c = 0;
+                    mapx++;
+                    highest = c = 0;
                 }
 
             }
@@ -514,7 +514,7 @@ namespace sopcs
             for (; prevh <= Misc.MAX_Y / Defs.Defs.mapscaley(); prevh++)
             {
                 putpixel(surface, Defs.Defs.screen_center_x(), prevh, InitSDL.Colour.green);
-                putpixel(surface, initialTmpLevel, prevh, InitSDL.Colour.green);
+                putpixel(surface, mapx, prevh, InitSDL.Colour.green);
             }
             for (int x = 0; x < InitSDL.screen_width; x++)
                 putpixel(surface, x, Misc.WINDOW_BORDER, InitSDL.Colour.green);
@@ -547,7 +547,7 @@ namespace sopcs
             // Fuel and maximum are both shifted by 4 to keep h * GAUGE_HEIGHT small.
             uint maximum = (uint)Plane.MAX_FUEL >> 4;
 
-            displaygauge(screen, Defs.Defs.fuelgaugex(), (uint)plane.life >> 4, maximum, BombGaugeColor);
+            displaygauge(screen, Defs.Defs.fuelgaugex(), (uint)plane.life >> 4, maximum, FuelGaugeColor);
         }
 
         internal static void displaybombgauge(Surface screen, Plane plane)

@@ -64,14 +64,14 @@ namespace sopcs
             uint speedtick = processtimerticks(0, myTimer);
 
             // level specific vars
-            int row = 50; // distance above ground level
-            int lquadrant = 0; // offscreen quarant to left of player object
+            int screenleft = 50; // leftmost ground column on the screen
+            int screendown = 0; // ground height at the bottom of the screen
             DataContainer dc = new DataContainer();
             dc.AssignGround(sopcs.data.Ground.originalground);
 
             // implicit cond & main loop
             int key = 0;
-            // Runs until Escape; row is clamped to the range 50..MAX_X-320, so the screen's 320
+            // Runs until Escape; screenleft is clamped to the range 50..MAX_X-320, so the screen's 320
             // columns stay in the ground.
             while (key != (int)KeyDefinition.KEY_BREAK)
             {
@@ -80,16 +80,16 @@ namespace sopcs
                 {
                     // in here, '<' was either pressed, or held.
                     // ignore this key if we're at the starting position.
-                    if (row > 50)
-                        row--;
+                    if (screenleft > 50)
+                        screenleft--;
                 }
                 else
                     if (key == (int)KeyDefinition.KEY_BOMB)
                     {
                         // in here, '>' was either pressed, or held
                         // ignore this key if we're at the end point.
-                        if (row < Misc.MAX_X - InitSDL.units_per_screen_width)
-                            row++;
+                        if (screenleft < Misc.MAX_X - InitSDL.units_per_screen_width)
+                            screenleft++;
                     }
 
                 // user input/render conditional
@@ -99,8 +99,8 @@ namespace sopcs
                     // drawing.
                     speedtick = processtimerticks(speedtick, myTimer);
                     GraphicsHelper.ClearScreen(theSdl.screen);
-                    Console.WriteLine(row.ToString());
-                    GraphicsHelper.drawground(theSdl.screen, dc, row, lquadrant);
+                    Console.WriteLine(screenleft.ToString());
+                    GraphicsHelper.drawground(theSdl.screen, dc, screenleft, screendown);
                     theSdl.screen.Update();
                 }
 
@@ -178,9 +178,9 @@ namespace sopcs
                     // save the file in its own bitmap
                     myBitmap.Save("temp" + index + ".bmp");
                     // put in a yellow rectangle at 20,20 offset.
-                    for (int width = 20; width - 20 <= srf.Width; width++)
-                        for (int height = 20; height - 20 <= srf.Height; height++)
-                            theSdl.screen.Draw(new System.Drawing.Point(width, height), System.Drawing.Color.Yellow);
+                    for (int x = 20; x - 20 <= srf.Width; x++)
+                        for (int y = 20; y - 20 <= srf.Height; y++)
+                            theSdl.screen.Draw(new System.Drawing.Point(x, y), System.Drawing.Color.Yellow);
                     // then blit the bitmap over the yellow rectangle
                     theSdl.screen.Blit(srf, new System.Drawing.Point(20, 20));
                     GraphicsHelper.DisplayScreen(theSdl.screen);

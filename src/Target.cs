@@ -41,29 +41,29 @@ namespace sopcs
         public Target(int x, int colour, Type type, DataContainer container, InitSDL sdl)
             : base(sdl, container)
         {
-            int maximumItemIndex = int.MaxValue;
-            int currentMaxY = 0;
+            int lowestground = int.MaxValue;
+            int highestground = 0;
             int index;
-            int lastItemIndex;
+            int lastx;
             this.type = type;
             this.state = State.INTACT;
             this.noisy = true;
 			this.x.Assign(x);
             // A target covers 16 columns, x through x+15, matching TARGET_WIDTH. The caller must
             // keep x+15 inside the ground array.
-            lastItemIndex = x + 15;
-            for (index = this.x.integer; index <= lastItemIndex; index ++)
+            lastx = x + 15;
+            for (index = this.x.integer; index <= lastx; index ++)
             {
-                currentMaxY = Math.Max(this.myDataContainer.ground[index], currentMaxY);
-                maximumItemIndex = Math.Min(this.myDataContainer.ground[index], maximumItemIndex);
+                highestground = Math.Max(this.myDataContainer.ground[index], highestground);
+                lowestground = Math.Min(this.myDataContainer.ground[index], lowestground);
 			}
             // The target sits at the midpoint of the lowest and highest ground under it, capped at
             // MAX_Y-17 so a 16-pixel sprite fits below the top. For example, ground 40..60 gives
             // 50.
-            y.Assign( Math.Min( (maximumItemIndex + currentMaxY) >> 1, (Misc.MAX_Y - 17)) );
+            y.Assign( Math.Min( (lowestground + highestground) >> 1, (Misc.MAX_Y - 17)) );
             // Flattening those columns to the chosen height keeps the target from floating or
             // sinking into the terrain.
-            for (index = this.x.integer; index <= lastItemIndex; index++)
+            for (index = this.x.integer; index <= lastx; index++)
             {
 				myDataContainer.ground[index] = y.integer;
             }

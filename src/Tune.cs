@@ -13,10 +13,10 @@ namespace sopcs
 		private int[] majorscale;
 		private int[] notefreq;
 		
-		public Tune(string s, uint i)
+		public Tune(string composition, uint tempo)
 		{
-			composition = s;
-			tempo = i;
+			this.composition = composition;
+			this.tempo = tempo;
 			
 			ticks = 0;
 

@@ -22,11 +22,11 @@ namespace sopcs.Defs
 			frac = f;
 		}
 		
-		public static S_fix s_cos (int speedItSeems, int angleItSeems)
+		public static S_fix s_cos (int speed, int angle)
 		{
 			// Adding 4 shifts the angle a quarter turn to read cosine from the sine table; & 15
 			// wraps any angle, negative included, into 0..15.
-			int s = speedItSeems * sine [(angleItSeems + 4) & 15];
+			int s = speed * sine [(angle + 4) & 15];
 				
 			// s carries 8 fractional bits: s>>8 gives the whole part and s<<8 moves those bits
 			// into the 16-bit fraction, e.g. speed 2 at angle 2 gives s=0x16A, integer 1, frac
@@ -34,9 +34,9 @@ namespace sopcs.Defs
 			return (new S_fix(s>>8, (ushort)(s<<8)));
 		}
 		
-		public static S_fix s_sin (int speedItSeems, int angleItSeems)
+		public static S_fix s_sin (int speed, int angle)
 		{
-			int s = speedItSeems * sine [(angleItSeems) & 15];
+			int s = speed * sine [(angle) & 15];
 				
 			return (new S_fix(s>>8, (ushort)(s<<8)));
 		}
@@ -110,10 +110,10 @@ namespace sopcs.Defs
 		
 		// function thats seems to fit an assign nicely
 		// assigns the rhs fixed point number to a fixed point number
-		public void Assign(S_fix xv)
+		public void Assign(S_fix rhs)
 		{
-			frac = xv.frac;
-			integer = xv.integer;
+			frac = rhs.frac;
+			integer = rhs.integer;
 		}
 		
 		public void ClearFrac()
