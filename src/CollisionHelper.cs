@@ -16,7 +16,7 @@ namespace sopcs
 
 
         /// <summary>
-        /// this was dceval()
+        /// The objects in each cell of the world this frame, filled by AddToCollisionCheck.
         /// </summary>
         public static SortedDictionary<ComparablePoint, ObjectHolder> collisionMap = new SortedDictionary<ComparablePoint, ObjectHolder>();
         public static List<SWObject> collisionBottomList = new List<SWObject>();

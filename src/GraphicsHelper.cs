@@ -239,7 +239,7 @@ namespace sopcs
             #endregion
         }
 
-        #region already splittet SDL-code
+        #region Drawing
 
         public static void drawground( Surface screen, DataContainer container, int screenleft, int screendown)
         {

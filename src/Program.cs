@@ -252,7 +252,7 @@ namespace sopcs
                 while (SopDefs.gamestatus == Gamestatus.PLAYING)
                 {
                     // Waits until at least one frame's worth of ticks has built up; each timer
-                    // tick adds 10, so with speed 40 a frame needs 4 ticks.
+                    // tick adds 10, so with speed 18 a frame needs 2 ticks.
                     do
                     {
                         speedtick = processtimerticks(speedtick, myTimer);
@@ -495,7 +495,6 @@ namespace sopcs
             GraphicsHelper.initdisplay(sdl.screen);
             if (Options.gameMode != Gamemode.NOVICE)
             {
-                Logger.WriteLine(typeof(Program), Priority.Normal, "flocks n stuff not implemented yet");
                 container.AddToObjectList(new Flock(sdl, container, Flock.MIN_FLOCK_X, Misc.MAX_Y - 1, 2));
                 container.AddToObjectList(new Flock(sdl, container, Flock.MIN_FLOCK_X + 1000, Misc.MAX_Y - 1, 2));
                 container.AddToObjectList(new Flock(sdl, container, Flock.MAX_FLOCK_X - 1000, Misc.MAX_Y - 1, -2));

@@ -36,7 +36,6 @@ namespace sopcs
 				return false;
 
 			sprite = mySdl.SpriteData(Spritetype.PIXEL, (colour == InitSDL.Colour.cyan ? 1:2));
-			Logger.WriteLine(this.GetType(), Priority.Normal, "collision not implemented");
 
 			return true;
 		}

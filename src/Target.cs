@@ -36,7 +36,7 @@ namespace sopcs
 
         #endregion
 
-        #region no original methods members
+        #region Constructors
 
         public Target(int x, int colour, Type type, DataContainer container, InitSDL sdl)
             : base(sdl, container)
@@ -108,7 +108,7 @@ namespace sopcs
                              ((SopDefs.framecounter & 1) == 1))
                         {
                             int range = ObjectHelper.range(x.integer, y.integer, p.x.integer, p.y.integer);
-                            // range2 returns -1 when too far, so range > 0 also drops out-of-reach
+                            // range is negative when too far, so range > 0 also drops out-of-reach
                             // planes and a plane at the same spot.
                             if (range > 0 && range < SopDefs.targetrange2)
                             {
@@ -144,12 +144,10 @@ namespace sopcs
             {
                 // The animation frame moves on every second frame and cycles through 4 images.
                 sprite = mySdl.SpriteData(Spritetype.TARGET, colour == InitSDL.Colour.cyan ? 0 : 1, (int)type, (SopDefs.framecounter / 2) & 3);
-                Logger.WriteLine(GetType(), Priority.Normal, "Target::Update() state == INTACT not implemented fully yet cuz of lacking of collision()");
             }
             else // state == DESTROYED
             {
                 sprite = mySdl.SpriteData(Spritetype.DEBRIS, colour == InitSDL.Colour.cyan ? 0 : 1);
-                Logger.WriteLine(GetType(), Priority.Normal, "Target::Update() state == INTACT not implemented fully yet cuz of lacking of collision()");
             }
             return true;
         }

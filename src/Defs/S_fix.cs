@@ -84,7 +84,6 @@ namespace sopcs.Defs
 			return (new S_fix(lhs, 0) - rhs);
 		}
 		
-		// function thats seems to fit an assign nicely
 		// assigns the rhs integer to a fixed point number excluding the fraction part
 		public void Assign(int rhs)
 		{
@@ -108,7 +107,6 @@ namespace sopcs.Defs
 			return myFix;
 		}
 		
-		// function thats seems to fit an assign nicely
 		// assigns the rhs fixed point number to a fixed point number
 		public void Assign(S_fix rhs)
 		{

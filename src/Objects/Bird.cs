@@ -67,7 +67,6 @@ namespace sopcs.Objects
             {
                 sprite = mySdl.SpriteData( Spritetype.BIRD, inverted ?  1 :  0);
             }
-            Logger.WriteLine(GetType(), Priority.Normal, "collisions...eh scho wissn");
 	        return true;
         }
 

@@ -38,8 +38,6 @@ namespace sopcs.Objects
 				return false;
 			}
 			this.sprite = mySdl.SpriteData(Spritetype.PIXEL, 0);
-
-			Logger.WriteLine(GetType(), Priority.Normal, "collisions not implemented yet");
 			return true;
 		}
 		/// <summary>

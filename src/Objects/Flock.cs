@@ -46,8 +46,6 @@ namespace sopcs.Objects
 			move();
 			this.sprite = mySdl.SpriteData(Spritetype.FLOCK, (inverted?1:0));
 
-			// collisions
-			Logger.WriteLine(GetType(), Priority.Normal, "collisions not implemnetd");
 			return true;
 		}
 		public override bool onmap() {

@@ -26,7 +26,6 @@ namespace sopcs.Objects
 		public override bool update() {
 			// Frame 0 is the live ox and frame 1 is the dead ox.
 			this.sprite = mySdl.SpriteData(Spritetype.OX, (state == State.ALIVE ? 0 : 1));
-			Logger.WriteLine(GetType(), Priority.Normal, "col not implemented");
 			return true;
 		}
 		/// <summary>
