@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using SdlDotNet.Core;
 using SdlDotNet.Graphics;
-using SdlDotNet.Graphics.Primitives;
 using SdlDotNet.Input;
 
 namespace sopcs

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using sopcs.Defs;
 using SdlDotNet.Core;
 using SdlDotNet.Graphics;
-using SdlDotNet.Graphics.Sprites;
 using SdlDotNet.Input;
 
 namespace sopcs

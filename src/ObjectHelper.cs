@@ -1,10 +1,8 @@
 using System;
 using System.Diagnostics;
 using SdlDotNet.Graphics;
-using SdlDotNet.Graphics.Primitives;
 using SdlDotNet.Core;
 using SdlDotNet.Input;
-using SdlDotNet.Audio;
 
 
 using Tao.Sdl;	

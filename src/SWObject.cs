@@ -1,5 +1,4 @@
 using SdlDotNet.Graphics;
-using SdlDotNet.Graphics.Primitives;
 using System;
 using System.Collections;
 using System.Collections.Generic;
