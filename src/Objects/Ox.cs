@@ -19,8 +19,8 @@ namespace sopcs.Objects
             this.y.Assign(y);
             this.xv.Assign(0);
             this.yv.Assign(0);
-            this.height = OX_WIDTH;
-            this.width = OX_HEIGHT;
+            this.height = OX_HEIGHT;
+            this.width = OX_WIDTH;
             this.colour = InitSDL.Colour.cyan;
 		}
 		public override bool update() {
