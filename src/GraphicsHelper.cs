@@ -545,7 +545,7 @@ namespace sopcs
         internal static void displayfuelgauge(Surface screen, Plane plane)
         {
             // Fuel and maximum are both shifted by 4 to keep h * GAUGE_HEIGHT small.
-            uint maximum = (uint)Plane.MAX_FUEL >> 4;
+            uint maximum = Plane.MAX_FUEL >> 4;
 
             displaygauge(screen, Defs.Defs.fuelgaugex(), (uint)plane.life >> 4, maximum, FuelGaugeColor);
         }
