@@ -71,8 +71,8 @@ namespace sopcs
 
             // implicit cond & main loop
             int key = 0;
-            // Runs until Escape; screenleft is clamped to the range 50..MAX_X-320, so the screen's 320
-            // columns stay in the ground.
+            // Runs until Escape; screenleft is clamped to the range 50..MAX_X-320, so the
+            // screen's 320 columns stay in the ground.
             while (key != (int)KeyDefinition.KEY_BREAK)
             {
                 key = KeyboardHelper.inkeys();
